@@ -106,7 +106,7 @@ public class MainWindow: Gtk.Window
         try {
             // Uses the slot number parsed in treeModels_CursorChanged, so the cursor must already
             // be on the activated row.
-            string FileName = Path.Combine (_DeviationDrive, "models", "model" + _SelectedModel.ToString () + ".ini");
+            string FileName = System.IO.Path.Combine (_DeviationDrive, "models", "model" + _SelectedModel.ToString () + ".ini");
             //check if the user has specified a model editor in the App.config
             string ModelEditor = ModelFileManager.Common.ConfigAppSetting (config, "ModelEditor");
             if (ModelEditor == "") {
@@ -169,17 +169,17 @@ public class MainWindow: Gtk.Window
     protected void btnBackupAll_Clicked (object sender, EventArgs e)
     {
         try {
-            string ModelPath = Path.Combine (_DeviationDrive,"models");
+            string ModelPath = System.IO.Path.Combine (_DeviationDrive,"models");
             // The timestamp in year-month-day-hour-minute-second form names the backup folder, so
             // backups sort by time. Two backups in the same second share one folder.
             string BackupName = DateTime.Now.ToString ("yyyyMMdd-HHmmss");
-            string backuppath = Path.Combine (_BackupPath,BackupName);
+            string backuppath = System.IO.Path.Combine (_BackupPath,BackupName);
             Directory.CreateDirectory (backuppath);
             string[] files = Directory.GetFiles (ModelPath);
             foreach (string s in files) {
-                string fileName = Path.GetFileName (s);
-                string sourceFile = Path.Combine (ModelPath, fileName);
-                string destFile = Path.Combine (backuppath, fileName);
+                string fileName = System.IO.Path.GetFileName (s);
+                string sourceFile = System.IO.Path.Combine (ModelPath, fileName);
+                string destFile = System.IO.Path.Combine (backuppath, fileName);
                 // Overwrite is true so that a repeated backup into an existing folder does not
                 // throw.
                 File.Copy (sourceFile, destFile, true);
@@ -201,16 +201,16 @@ public class MainWindow: Gtk.Window
         try {
             if (_SelectedModel > 0) {
                 //find a blank model and something to copy it to
-                string source_file = Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString()+".ini");
+                string source_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString()+".ini");
                 string dest_file = "";
                 // Takes the first slot from 1 to 255 whose name is empty or "NONE"; lower slots
                 // are filled first.
                 for (int i=1;i<=255;i++) {
                     //check to see if we have a blank
-                    string target_file = Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
+                    string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
                     string model_name = ModelFileManager.Common.GetModelName (target_file);
                     if (string.IsNullOrEmpty (model_name) || model_name == "NONE") {
-                        dest_file = Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
+                        dest_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
                         break;
                     }
                 }
@@ -253,10 +253,10 @@ public class MainWindow: Gtk.Window
                 string dest_file = "";
                 for (int i=1;i<=255;i++) {
                     //check to see if we have a blank
-                    string target_file = Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
+                    string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
                     string model_name = ModelFileManager.Common.GetModelName (target_file);
                     if (string.IsNullOrEmpty (model_name) || model_name == "NONE") {
-                        dest_file = Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
+                        dest_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
                         break;
                     }
                 }
@@ -308,7 +308,7 @@ public class MainWindow: Gtk.Window
     
     protected void btnRestore_Clicked(object sender, EventArgs e)
     {
-        string path = Path.Combine (_DeviationDrive,"models");
+        string path = System.IO.Path.Combine (_DeviationDrive,"models");
         ModelFileManager.RestoreDialog restore = new ModelFileManager.RestoreDialog (path ,_BackupPath, config);
         restore.Run ();
         // The list is reloaded only if the dialog reports that it changed files on the drive.
@@ -337,8 +337,8 @@ public class MainWindow: Gtk.Window
             if (_SelectedModel > 0) {
                 if (ModelFileManager.Common.MessageBoxConfirm (this,"Are you SURE you want to clear model slot #" + _SelectedModel.ToString() + "?")) {
                     //work out what file were copying from, and what file were copying to
-                    string default_file = Path.Combine (_DeviationDrive, "models","default.ini");
-                    string target_file = Path.Combine (_DeviationDrive, "models","model" + _SelectedModel.ToString()+".ini");
+                    string default_file = System.IO.Path.Combine (_DeviationDrive, "models","default.ini");
+                    string target_file = System.IO.Path.Combine (_DeviationDrive, "models","model" + _SelectedModel.ToString()+".ini");
                     // The slot file is deleted first because File.Copy below does not overwrite.
                     // If default.ini is missing, the slot is left without a file.
                     File.Delete (target_file);
@@ -358,7 +358,7 @@ public class MainWindow: Gtk.Window
     {
         try {
             if (_SelectedModel > 0) {
-                string target_file = Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString ()+".ini");
+                string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString ()+".ini");
                 // The name is the text after the first "-", trimmed; "7 - Heli" gives "Heli", and
                 // an empty slot "7 -" gives "".
                 string current_model = _SelectedItem.Substring (_SelectedItem.IndexOf("-") + 1).Trim ();
@@ -395,7 +395,7 @@ public class MainWindow: Gtk.Window
                 //check all drives
                 foreach (DriveInfo d in DriveInfo.GetDrives ()) {
                     // tx.ini at a drive root is what marks the transmitter drive.
-                    string TX_File = Path.Combine (d.RootDirectory.ToString(),"tx.ini");
+                    string TX_File = System.IO.Path.Combine (d.RootDirectory.ToString(),"tx.ini");
                     if (File.Exists (TX_File)) {
                         //found it!
                         _DeviationDrive = d.RootDirectory.ToString();
@@ -405,7 +405,7 @@ public class MainWindow: Gtk.Window
                 }
             } else {
                 //see if its still there
-                string TX_File = Path.Combine (_DeviationDrive,"tx.ini");
+                string TX_File = System.IO.Path.Combine (_DeviationDrive,"tx.ini");
                 if (!File.Exists (TX_File)) _DeviationDrive = "";
             }
             //enable/disable the GUI
@@ -457,7 +457,7 @@ public class MainWindow: Gtk.Window
             }
             ListStore treestore = new ListStore (typeof (string));
             for (int i=1;i<255;i++) {
-                string file = Path.Combine(_DeviationDrive,"models","model" + i.ToString() + ".ini");
+                string file = System.IO.Path.Combine(_DeviationDrive,"models","model" + i.ToString() + ".ini");
                 string model = ModelFileManager.Common.GetModelName (file);
                 if (!string.IsNullOrEmpty (model)) {
     	            if (model == "NONE") {
@@ -502,8 +502,8 @@ public class MainWindow: Gtk.Window
                 // LoadModelNames does not list.
                 if ((GoingUp && _SelectedModel > 1) || (!GoingUp && _SelectedModel < 255)) {
                     //get the current model and save it in a temp file
-                    string target_file = Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString() + ".ini");
-                    string online_file = Path.Combine (_DeviationDrive,"models","temp.ini");
+                    string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString() + ".ini");
+                    string online_file = System.IO.Path.Combine (_DeviationDrive,"models","temp.ini");
                     // Performs a three-step swap through temp.ini. For moving slot 3 up: model3
                     // becomes temp, model2 becomes model3, and temp becomes model2. Throws if
                     // temp.ini already exists.
@@ -511,18 +511,18 @@ public class MainWindow: Gtk.Window
                     online_file = target_file;
                     //work out the swap model number
                     if (GoingUp)
-                        target_file = Path.Combine (_DeviationDrive,"models","model" + (_SelectedModel - 1).ToString()+".ini");
+                        target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + (_SelectedModel - 1).ToString()+".ini");
                     else
-                        target_file = Path.Combine (_DeviationDrive,"models","model" + (_SelectedModel + 1).ToString()+".ini");
+                        target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + (_SelectedModel + 1).ToString()+".ini");
                     //if the required slot file doesnt exist, create a default model there
                     if (!File.Exists (target_file)) {
-                        string default_model = Path.Combine (_DeviationDrive,"models","default.ini");
+                        string default_model = System.IO.Path.Combine (_DeviationDrive,"models","default.ini");
                         File.Copy (default_model,target_file);
                     }
                     //rename them to move them
                     File.Move (target_file,online_file);
                     online_file = target_file;
-                    target_file = Path.Combine (_DeviationDrive,"models","temp.ini");
+                    target_file = System.IO.Path.Combine (_DeviationDrive,"models","temp.ini");
                     File.Move (target_file,online_file);
                     //refresh to see the changes, with cursor moved accordingly
                     if (GoingUp)
@@ -560,7 +560,7 @@ public class MainWindow: Gtk.Window
         this.Name = "MainWindow";
         this.Title = Catalog.GetString ("Model File Manager");
         // The icon is loaded relative to the executable's folder, not the working directory.
-        this.Icon = new Gdk.Pixbuf (Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "./file_manager.ico"));
+        this.Icon = new Gdk.Pixbuf (System.IO.Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "./file_manager.ico"));
         this.WindowPosition = Gtk.WindowPosition.Center;
         this.BorderWidth = 11;
         this.Resizable = false;

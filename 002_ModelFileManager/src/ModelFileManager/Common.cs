@@ -8,7 +8,7 @@ namespace ModelFileManager
     /// Helpers shared by the main form for reading and rewriting model files and for logging
     /// errors.
     /// </summary>
-    static class Common
+    static partial class Common
     {
         public const int MAX_MODELS = 255;
 

@@ -281,7 +281,7 @@ namespace ModelFileManager
 			    // range never show up as destinations.
 			    for (int i = 1; i <= 255; i++)
 			    {
-				    string fName = Path.Combine(ModelDirectory, string.Format("model{0}.ini", i));
+				    string fName = System.IO.Path.Combine(ModelDirectory, string.Format("model{0}.ini", i));
 				    if (File.Exists(fName))
 				    {
 					    string mdlName = Common.GetModelName(fName);
@@ -325,7 +325,7 @@ namespace ModelFileManager
 				                // gives "yyyyMMdd-HHmmss". This has to stay in step with the
 				                // format string in the constructor.
 				                string dirName = backupsetText.Substring(0, 4) + backupsetText.Substring(5, 2) + backupsetText.Substring(8, 2) + "-" + backupsetText.Substring(11, 2) + backupsetText.Substring(14, 2) + backupsetText.Substring(17, 2);
-				                string backupDir = Path.Combine(this._BackupDirectory, dirName);
+				                string backupDir = System.IO.Path.Combine(this._BackupDirectory, dirName);
 				                string modelDir = this._ModelDirectory;
 				                // When either directory is missing, nothing is copied, but the
 				                // success message below is still shown.
@@ -337,7 +337,7 @@ namespace ModelFileManager
 						                File.Delete(fName);
 					                string[] sourceFiles = Directory.GetFiles(backupDir);
 					                foreach (string fName in sourceFiles)
-						                File.Copy(fName, Path.Combine(modelDir, Path.GetFileName(fName)));
+						                File.Copy(fName, System.IO.Path.Combine(modelDir, System.IO.Path.GetFileName(fName)));
 				                }
 				                Common.MessageBoxInfo(this, "Restore successful.");
 				                // Tells the caller to reload its model list once the dialog is
@@ -367,8 +367,8 @@ namespace ModelFileManager
 			                    // it is parsed the same way.
 			                    int destinationModelSlotNumber = Convert.ToInt16(destinationText.Substring(0,destinationText.IndexOf("-") - 1));
 				                string dirName = backupsetText.Substring(0, 4) + backupsetText.Substring(5, 2) + backupsetText.Substring(8, 2) + "-" + backupsetText.Substring(11, 2) + backupsetText.Substring(14, 2) + backupsetText.Substring(17, 2);
-			                    string sourceFilePath = Path.Combine(this._BackupDirectory, dirName, "model" + sourceModelSlotNumber + ".ini");
-			                    string destFilePath = Path.Combine(this._ModelDirectory, "model" + destinationModelSlotNumber + ".ini");
+			                    string sourceFilePath = System.IO.Path.Combine(this._BackupDirectory, dirName, "model" + sourceModelSlotNumber + ".ini");
+			                    string destFilePath = System.IO.Path.Combine(this._ModelDirectory, "model" + destinationModelSlotNumber + ".ini");
 			                    if (File.Exists(sourceFilePath))
 			                    {
 				                    if (Common.MessageBoxConfirm(this, "Are you SURE you want to restore model [" + modelName + "] from [" + backupsetText + "] over model slot #" + destinationModelSlotNumber + "?"))
@@ -426,10 +426,10 @@ namespace ModelFileManager
 			        cboModels.AppendText("ALL");
 			        string dirSelection = cboBackupSets.ActiveText;
 			        string dirName = dirSelection.Substring(0, 4) + dirSelection.Substring(5, 2) + dirSelection.Substring(8, 2) + "-" + dirSelection.Substring(11, 2) + dirSelection.Substring(14, 2) + dirSelection.Substring(17, 2);
-			        string dir = Path.Combine(this._BackupDirectory, dirName);
+			        string dir = System.IO.Path.Combine(this._BackupDirectory, dirName);
 		            for (int i = 1; i <= 255; i++)
 		            {
-			            string fName = Path.Combine(dir, string.Format("model{0}.ini", i));
+			            string fName = System.IO.Path.Combine(dir, string.Format("model{0}.ini", i));
 			            if (File.Exists(fName))
 			            {
 				            string mdlName = Common.GetModelName(fName);
@@ -498,7 +498,7 @@ namespace ModelFileManager
 
                     string dirSelection = cboBackupSets.ActiveText;
 		            string dirName = dirSelection.Substring(0, 4) + dirSelection.Substring(5, 2) + dirSelection.Substring(8, 2) + "-" + dirSelection.Substring(11, 2) + dirSelection.Substring(14, 2) + dirSelection.Substring(17, 2);
-					string srcFile = Path.Combine(this._BackupDirectory, dirName, "model" + sourceModelSlot + ".ini");
+					string srcFile = System.IO.Path.Combine(this._BackupDirectory, dirName, "model" + sourceModelSlot + ".ini");
 					if (File.Exists(srcFile))
 			        {
 				        string appName = Common.ConfigAppSetting(this._config, "BackupViewer");
@@ -551,8 +551,8 @@ namespace ModelFileManager
 			        int destinationModelSlot = Convert.ToInt16(destinationText.Substring(0,destinationText.IndexOf("-") - 1));
                     string dirSelection = cboBackupSets.ActiveText;
 		            string dirName = dirSelection.Substring(0, 4) + dirSelection.Substring(5, 2) + dirSelection.Substring(8, 2) + "-" + dirSelection.Substring(11, 2) + dirSelection.Substring(14, 2) + dirSelection.Substring(17, 2);
-					string srcFile = Path.Combine(this._BackupDirectory, dirName, "model" + sourceModelSlot + ".ini");
-		            string destFile = Path.Combine(this._ModelDirectory, "model" + destinationModelSlot + ".ini");
+					string srcFile = System.IO.Path.Combine(this._BackupDirectory, dirName, "model" + sourceModelSlot + ".ini");
+		            string destFile = System.IO.Path.Combine(this._ModelDirectory, "model" + destinationModelSlot + ".ini");
 		            // Diff only runs when both files exist. Otherwise nothing happens and no
 		            // message is shown.
 		            if (File.Exists(srcFile) && File.Exists(destFile))
