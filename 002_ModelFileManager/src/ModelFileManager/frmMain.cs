@@ -65,10 +65,7 @@ namespace ModelFileManager
             {
                 string path = Path.Combine(_DeviationDrive,"models");
 
-                // The "hh" format is a 12-hour clock, so backups taken twelve hours apart on the
-                // same day map to the same folder name. File.Copy then throws because it does not
-                // overwrite.
-                string backup = Path.Combine(_BackupPath, DateTime.Now.ToString("yyyyMMdd-hhmmss"));
+                string backup = Path.Combine(_BackupPath, DateTime.Now.ToString("yyyyMMdd-HHmmss"));
                 DirectoryInfo dr = Directory.CreateDirectory(backup);
 
                 string[] files = System.IO.Directory.GetFiles(path);
@@ -378,14 +375,15 @@ namespace ModelFileManager
         {
             try
             {
-                // Only the first removable drive with tx.ini at its root is used. Once found, each
-                // tick only checks that tx.ini is still present.
+                // Only the first removable or fixed drive (Mono on Linux reports a USB stick as
+                // fixed) with tx.ini at its root is used. Once found, each tick only checks that
+                // tx.ini is still present.
                 if (_DeviationDrive == "")
                 {
                     DriveInfo[] drives = DriveInfo.GetDrives();
                     foreach (DriveInfo drive in drives)
                     {
-                        if (drive.DriveType == DriveType.Removable)
+                        if (drive.DriveType == DriveType.Removable || drive.DriveType == DriveType.Fixed)
                         {
                             string TestFile = Path.Combine(drive.RootDirectory.ToString(), "tx.ini");
                             if (File.Exists(TestFile))
