@@ -59,35 +59,31 @@ public class MainWindowTests : GtkDriver
         return set;
     }
 
+    void RestoreWith(int model, int destination)
+    {
+        On<RestoreDialog>(d =>
+        {
+            Pick(d, "cboBackupSets", 0);
+            Assert.Equal("2026-01-02 13:04:05", F<ComboBox>(d, "cboBackupSets").ActiveText);
+            Pick(d, "cboModels", model);
+            Pick(d, "cboDestinations", destination);
+            Click(d, "buttonRestore");
+        });
+        Reply(ResponseType.Yes);
+        Reply(ResponseType.Ok);
+        Click(Win, "btnRestore");
+        Check();
+    }
+
     [Fact]
     public void G4_RestoreOneModelThenAll()
     {
         BackupSet();
         Open();
-        On<RestoreDialog>(d =>
-        {
-            Pick(d, "cboBackupSets", 0);
-            Assert.Equal("2026-01-02 13:04:05", F<ComboBox>(d, "cboBackupSets").ActiveText);
-            Pick(d, "cboModels", 1);
-            Pick(d, "cboDestinations", 1);
-            Click(d, "buttonRestore");
-        });
-        Reply(ResponseType.Yes);
-        Reply(ResponseType.Ok);
-        Click(Win, "btnRestore");
-        Check();
+        RestoreWith(1, 1);
         Assert.Equal("name=Old\n", Model(2));
         Assert.Equal(new[] { "1 - Glider", "2 - Old", "5 - Quad" }, Rows());
-        On<RestoreDialog>(d =>
-        {
-            Pick(d, "cboBackupSets", 0);
-            Pick(d, "cboModels", 0);
-            Click(d, "buttonRestore");
-        });
-        Reply(ResponseType.Yes);
-        Reply(ResponseType.Ok);
-        Click(Win, "btnRestore");
-        Check();
+        RestoreWith(0, -1);
         Assert.Equal(new[] { "Are you SURE you want to restore model [Old] from [2026-01-02 13:04:05] over model slot #2?", "Restore successful.",
             "Are you SURE you want to restore ALL MODELS from the [2026-01-02 13:04:05] backup?", "Restore successful." }, Messages);
         Assert.Equal(new[] { "default.ini", "model1.ini" }, Directory.GetFiles(Models).Select(System.IO.Path.GetFileName).OrderBy(n => n));
