@@ -125,7 +125,8 @@ public class MainWindowTests : GtkDriver
         });
         Click(Win, "btnRestore");
         Check();
-        WaitFor(() => File.Exists(Dir + "/viewed.ini") && File.Exists(Dir + "/model2.ini"), 10);
+        WaitFor(() => File.Exists(Dir + "/viewed.ini") && File.ReadAllText(Dir + "/viewed.ini") == "name=Old\n"
+            && File.Exists(Dir + "/model2.ini") && File.ReadAllText(Dir + "/model2.ini") == Model(2), 10);
         Assert.Equal("name=Old\n", File.ReadAllText(Dir + "/viewed.ini"));
         Assert.Equal(Model(2), File.ReadAllText(Dir + "/model2.ini"));
     }
@@ -244,7 +245,7 @@ public class MainWindowTests : GtkDriver
         Win.Destroy();
         Open("ModelEditor", "cp", "ModelEditorArgs", "{0} " + Dir + "/edited.ini");
         DoubleClick("2 - Heli");
-        WaitFor(() => File.Exists(Dir + "/edited.ini"), 10);
+        WaitFor(() => File.Exists(Dir + "/edited.ini") && File.ReadAllText(Dir + "/edited.ini") == Model(2), 10);
         Assert.Equal(Model(2), File.ReadAllText(Dir + "/edited.ini"));
     }
 

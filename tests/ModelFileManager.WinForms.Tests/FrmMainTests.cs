@@ -220,7 +220,7 @@ public class FrmMainTests : FormsDriver
         Set("ModelEditor", "/bin/cp");
         Set("ModelEditorArgs", "{0} " + Dir + "/edited.ini");
         DoubleClick("2 - Heli");
-        WaitFor(() => File.Exists(Dir + "/edited.ini"), 10);
+        WaitFor(() => File.Exists(Dir + "/edited.ini") && File.ReadAllText(Dir + "/edited.ini") == Model(2), 10);
         Assert.Equal(Model(2), File.ReadAllText(Dir + "/edited.ini"));
         Assert.Empty(Application.OpenForms.OfType<Viewer>());
     }
