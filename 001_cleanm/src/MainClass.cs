@@ -29,7 +29,7 @@ namespace cleanm
 						{
 							using(StreamWriter myout = new StreamWriter(outmyreal))
 							{
-								while(read.Peek()>0)
+								while(read.Peek()>-1)
 								{
 									string text = read.ReadLine();
 									// ReadLine strips CR, LF or CRLF, so every line, the last

@@ -90,8 +90,8 @@ public class MainWindow: Gtk.Window
             if (CheckDriveIntervalSeconds > 60) CheckDriveIntervalSeconds = 60;
             if (CheckDriveIntervalSeconds < 5) CheckDriveIntervalSeconds = 5;
             timer.Interval = (CheckDriveIntervalSeconds * 1000);  //convert to milliseconds
-            // Elapsed fires on a thread-pool thread, not the GTK thread; EnableGUI marshals its
-            // widget changes for this reason.
+            // Elapsed fires on a thread-pool thread, not the GTK thread; OnTimer marshals
+            // CheckDrives onto the GTK main loop for this reason.
             timer.Enabled = true;
             timer.AutoReset = true;
         } catch (Exception exc) {
@@ -124,8 +124,8 @@ public class MainWindow: Gtk.Window
                 string arguments = string.Format (ModelEditorArgs, QuoteArgument (FileName));
                 convSI.Arguments = arguments;
                 // The editor is started without waiting, so the list is not reloaded after
-                // external edits.
-                Process conv = Process.Start (convSI);
+                // external edits; its process handle is released at once.
+                using (Process conv = Process.Start (convSI)) { }
             }
         } catch (Exception exc) {
 			ModelFileManager.Common.MessageBoxError (this, "Operation Was NOT Successful.");
@@ -154,7 +154,7 @@ public class MainWindow: Gtk.Window
     /*****************************************************************/
     protected void OnTimer(object source, ElapsedEventArgs e)
     {
-        CheckDrives();
+        Gtk.Application.Invoke (delegate { CheckDrives(); });
     }
     
     /*****************************************************************/
@@ -215,9 +215,9 @@ public class MainWindow: Gtk.Window
                     }
                 }
                 if (dest_file != "") {
-                    //copy the model to the dest file
-                    if (File.Exists (dest_file)) File.Delete (dest_file);
-                    File.Copy (source_file,dest_file);
+                    //copy the model to the dest file, unless the selected empty slot is that file
+                    if (File.Exists (dest_file) && dest_file != source_file) File.Delete (dest_file);
+                    if (dest_file != source_file) File.Copy (source_file,dest_file);
                     LoadModelNames (SelectionAction.DoNothing);
                 } else {
                     ModelFileManager.Common.MessageBoxError (this, "Unable to find an empty model slot.");
@@ -233,8 +233,8 @@ public class MainWindow: Gtk.Window
 
     protected void btnImport_Click (object sender, EventArgs e)
     {
+        FileChooserDialog fcd = new FileChooserDialog ("Please select a model file to import ...", this, FileChooserAction.Open);
         try {
-            FileChooserDialog fcd = new FileChooserDialog ("Please select a model file to import ...", this, FileChooserAction.Open);
             fcd.AddButton (Gtk.Stock.Cancel, Gtk.ResponseType.Cancel);
             fcd.AddButton (Gtk.Stock.Open, Gtk.ResponseType.Ok);
             fcd.Filter = new Gtk.FileFilter ();
@@ -298,11 +298,12 @@ public class MainWindow: Gtk.Window
                     ModelFileManager.Common.MessageBoxError (this, "Unable to find an empty model slot.");
                 }
             }
-			//release the dialog, even if they cancelled
-            fcd.Destroy ();
         } catch (Exception exc) {
 			ModelFileManager.Common.MessageBoxError (this, "Operation Was NOT Successful!");
 			ModelFileManager.Common.WriteError ("btnImport_Click()",exc);
+		} finally {
+			//release the dialog, even if they cancelled or the import failed
+            fcd.Destroy ();
 		}
     }
     
@@ -416,12 +417,10 @@ public class MainWindow: Gtk.Window
     }
 
     /// <summary>
-    /// Can be called from the timer thread, so all widget changes run through Application.Invoke on
-    /// the GTK main loop.
+    /// All widget changes run through Application.Invoke on the GTK main loop.
     /// </summary>
     private void EnableGUI (bool Enable) {
-        //this code will run on another thread so we need this background operation to appear to be happening on the main window
-        //so we can modify the GUI.
+        //the widget changes are queued to the GTK main loop of the main window, where they may be made.
         EventHandler handler = delegate {
             // On disable, the list is replaced with an empty store so that rows from an unplugged
             // drive are not shown.
@@ -444,7 +443,7 @@ public class MainWindow: Gtk.Window
     }
 
     /// <summary>
-    /// Rebuilds the list from slot files 1 to 254. Slots whose name lookup is empty are left out;
+    /// Rebuilds the list from slot files 1 to 255. Slots whose name lookup is empty are left out;
     /// "NONE" slots are listed only while Show Empty is checked.
     /// </summary>
     private void LoadModelNames (SelectionAction action=SelectionAction.DoNothing) {
@@ -456,7 +455,7 @@ public class MainWindow: Gtk.Window
                 tempSelectedItem = _SelectedItem;
             }
             ListStore treestore = new ListStore (typeof (string));
-            for (int i=1;i<255;i++) {
+            for (int i=1;i<=255;i++) {
                 string file = System.IO.Path.Combine(_DeviationDrive,"models","model" + i.ToString() + ".ini");
                 string model = ModelFileManager.Common.GetModelName (file);
                 if (!string.IsNullOrEmpty (model)) {
@@ -473,19 +472,21 @@ public class MainWindow: Gtk.Window
             if (action != SelectionAction.DoNothing) {
                 //if we previously had a selection
                 if (!string.IsNullOrEmpty (tempSelectedItem)) {
-                    // Row paths are zero-based and assumed to be slot number minus 1, which holds
-                    // when every slot up to the target has a row. Moving model 5 down gives slot 6
-                    // at row "5"; moving it up gives slot 4 at row "3".
+                    // Rows skip the slots that are not listed, so the moved model's row is found by
+                    // its new slot number: moving model 5 down gives slot 6, moving it up slot 4.
                     int previousModel = Convert.ToInt32 (tempSelectedItem.Substring (0, tempSelectedItem.IndexOf ("-")));
                     TreeIter iter;
                     if (action == SelectionAction.GoDown) {
-                        //if moving down, show the item on that same row which now contains the old models number
-                        treeModels.Model.GetIterFromString (out iter, (previousModel).ToString ());
+                        //if moving down, show the item in the next slot, which now contains the old model
+                        previousModel++;
                     } else {
-                        //if moving up, show the item on the row directly above where it was
-                        treeModels.Model.GetIterFromString (out iter, (previousModel - 2).ToString ());
+                        //if moving up, show the item in the slot directly above where it was
+                        previousModel--;
                     }
-                    treeModels.Selection.SelectIter (iter);
+                    // SetCursor, unlike selecting, fires CursorChanged, so _SelectedModel follows.
+                    for (bool more = treeModels.Model.GetIterFirst (out iter); more; more = treeModels.Model.IterNext (ref iter))
+                        if (treeModels.Model.GetValue (iter, 0).ToString ().StartsWith (previousModel.ToString () + " -"))
+                            treeModels.SetCursor (treeModels.Model.GetPath (iter), null, false);
                     treeModels.GrabFocus ();
                 }
             //otherwise, leave the tree where it was
@@ -498,8 +499,7 @@ public class MainWindow: Gtk.Window
     private void MoveModel (bool GoingUp) {
         try {
             if (_SelectedModel > 0) {
-                // Slot 1 cannot move up. The bound of 255 permits moving down into slot 255, which
-                // LoadModelNames does not list.
+                // Slot 1 cannot move up, and slot 255 cannot move down.
                 if ((GoingUp && _SelectedModel > 1) || (!GoingUp && _SelectedModel < 255)) {
                     //get the current model and save it in a temp file
                     string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString() + ".ini");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Gtk;
@@ -13,19 +14,24 @@ public class MainWindowTests : GtkDriver
     public void G1_StartFindsDriveAndFollowsIt()
     {
         string tx = System.IO.Path.Combine(Drive, "tx.ini");
+        int gtkThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+        List<int> listThreads = new List<int>();
         On<MainWindow>(w =>
         {
             Win = w;
             Assert.Equal(Sample, Rows());
+            F<TreeView>(w, "treeModels").AddNotification("model", (o, a) => listThreads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId));
             File.Move(tx, tx + ".out");
             WaitFor(() => !F<Button>(w, "btnCopy").Sensitive && Rows().Length == 0, 10);
             Assert.True(F<Button>(w, "btnExit").Sensitive);
             File.Move(tx + ".out", tx);
             WaitFor(() => F<Button>(w, "btnRename").Sensitive, 10);
+            Assert.Equal(Sample, Rows());
             Click(w, "btnExit");
         });
         MainClass.Main(new[] { Config("CheckDriveIntervalSeconds", "1") });
         Check();
+        Assert.Equal(new[] { gtkThread }, listThreads.Distinct());
         Assert.True(Directory.Exists(Dir + "/b"));
     }
 
@@ -178,6 +184,9 @@ public class MainWindowTests : GtkDriver
         Click(Win, "btnMoveDown");
         Assert.Equal(quad, Model(6));
         Assert.Equal(File.ReadAllText(Models + "/default.ini"), Model(5));
+        Click(Win, "btnMoveDown");
+        Assert.Equal(quad, Model(7));
+        Assert.Equal(new[] { "1 - Glider", "2 - Heli", "7 - Quad" }, Rows());
         Assert.False(File.Exists(Models + "/temp.ini"));
     }
 

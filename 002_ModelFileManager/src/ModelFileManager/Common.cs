@@ -13,8 +13,8 @@ namespace ModelFileManager
         public const int MAX_MODELS = 255;
 
         /// <summary>
-        /// Returns "" when the file does not exist, "NONE" when its first line does not start with
-        /// NAME, otherwise the text after the first '='. Only the first line is read, so a name
+        /// Returns "" when the file does not exist, "NONE" when it is empty or its first line does not
+        /// start with NAME, otherwise the text after the first '='. Only the first line is read, so a name
         /// line further down is not found.
         /// </summary>
         public static string GetModelName(string modelfile)
@@ -28,7 +28,7 @@ namespace ModelFileManager
                 using (StreamReader file = new StreamReader(modelfile))
                 {
                     string s = file.ReadLine();
-                    if (s.ToUpper().StartsWith("NAME"))
+                    if (s != null && s.ToUpper().StartsWith("NAME"))
                         result = s.Substring(s.IndexOf("=") + 1);
                 }
             }
@@ -43,7 +43,7 @@ namespace ModelFileManager
         /// </summary>
         public static void SetModelName(string modelFile, string newName)
         {
-            string tempFile = modelFile.Replace(".ini", ".new");
+            string tempFile = Path.ChangeExtension(modelFile, ".new");
             if (File.Exists(modelFile))
             {
                 using (StreamReader file = new StreamReader(modelFile))

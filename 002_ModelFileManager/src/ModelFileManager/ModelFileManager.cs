@@ -31,7 +31,7 @@ namespace ModelFileManager
 			        {
 				        // Reads line by line until Peek reports no more characters. AppendLine
 				        // makes every line end with the environment newline.
-				        while (rea.Peek() > 0)
+				        while (rea.Peek() > -1)
 				        {
 					        string line = rea.ReadLine();
 					        sb.AppendLine(line);
@@ -258,13 +258,13 @@ namespace ModelFileManager
 
 			    foreach (string dirPath in dirs)
 			    {
-				    // Strips the backup root and the separator that follows it, so only the
-				    // folder's own name is left.
-				    dir = dirPath.Substring(BackupDirectory.Length + 1);
+				    // Only the folder's own name is kept, whether or not the backup root ends in a
+				    // separator.
+				    dir = System.IO.Path.GetFileName(dirPath);
 	                // Turns a backup folder name shaped like "yyyyMMdd-HHmmss" into "yyyy-MM-dd
 	                // HH:mm:ss" for display. Position 8 (the separator) is skipped. A folder name
-	                // shorter than 15 characters makes Substring throw, and the catch below then
-	                // ends the whole list fill.
+	                // shorter than 15 characters is no backup set and is skipped.
+	                if (dir.Length < 15) continue;
 	                text = string.Format("{0}-{1}-{2} {3}:{4}:{5}", dir.Substring(0, 4), dir.Substring(4, 2), dir.Substring(6, 2), dir.Substring(9, 2), dir.Substring(11, 2), dir.Substring(13, 2));
 	                cboBackupSets.AppendText(text);
 			    }
@@ -327,8 +327,8 @@ namespace ModelFileManager
 				                string dirName = backupsetText.Substring(0, 4) + backupsetText.Substring(5, 2) + backupsetText.Substring(8, 2) + "-" + backupsetText.Substring(11, 2) + backupsetText.Substring(14, 2) + backupsetText.Substring(17, 2);
 				                string backupDir = System.IO.Path.Combine(this._BackupDirectory, dirName);
 				                string modelDir = this._ModelDirectory;
-				                // When either directory is missing, nothing is copied, but the
-				                // success message below is still shown.
+				                // When either directory is missing, nothing is copied, and the
+				                // shared catch below shows the failure.
 				                if (Directory.Exists(backupDir) && Directory.Exists(modelDir))
 				                {
 					                // first clear destination directory and copy from the backup
@@ -339,6 +339,8 @@ namespace ModelFileManager
 					                foreach (string fName in sourceFiles)
 						                File.Copy(fName, System.IO.Path.Combine(modelDir, System.IO.Path.GetFileName(fName)));
 				                }
+				                else
+					                throw new Exception("Unexpected Error during restore: Unable to find the backup or model folder.");
 				                Common.MessageBoxInfo(this, "Restore successful.");
 				                // Tells the caller to reload its model list once the dialog is
 				                // hidden.

@@ -91,6 +91,7 @@ namespace ModelFileManager
             dlg.BackupDirectory = _BackupPath;
             dlg.ModelDirectory = Path.Combine(_DeviationDrive, "models");
             DialogResult res = dlg.ShowDialog();
+            dlg.Dispose();
             // The list is reloaded after any close except Cancel.
             if (res != DialogResult.Cancel)
                 LoadModelNames();
@@ -199,7 +200,7 @@ namespace ModelFileManager
                         string args = string.Format(arguments, "\"" + modelFile + "\"");
                         startInfo.Arguments = args;
 
-                        Process.Start(startInfo);
+                        using (Process.Start(startInfo)) { }
                     }
                 }
                 catch (Exception ex)
@@ -336,6 +337,7 @@ namespace ModelFileManager
                 DialogResult res = dlg.ShowDialog();
                 if (res == DialogResult.OK)
                     Common.SetModelName(modelFile, dlg._modelName);
+                dlg.Dispose();
 
                 LoadModelNames();
             }
@@ -446,8 +448,8 @@ namespace ModelFileManager
                 }
                 lstModels.Items.Clear();
 
-                // This loop stops at slot 254, while Import and Copy search up to 255.
-                for (int i = 1; i < 255; i++)
+                // Slots 1 to 255, as Import and Copy search.
+                for (int i = 1; i < 256; i++)
                 {
                     string modelFile = Path.Combine(_DeviationDrive, "models", "model" + i.ToString() + ".ini");
                     string modelName = Common.GetModelName(modelFile);
@@ -527,10 +529,12 @@ namespace ModelFileManager
 
                 if (toPath != "")
                 {
-                    if (File.Exists(toPath))
+                    // A selected empty slot that is itself the first empty slot is left as it is.
+                    if (File.Exists(toPath) && toPath != path)
                         File.Delete(toPath);
 
-                    File.Copy(path, toPath);
+                    if (toPath != path)
+                        File.Copy(path, toPath);
                 }
                 else
                     MessageBox.Show("Unable to find an empty model slot.", "Results", MessageBoxButtons.OK, MessageBoxIcon.Error);
