@@ -216,8 +216,10 @@ public class MainWindow: Gtk.Window
                 }
                 if (dest_file != "") {
                     //copy the model to the dest file, unless the selected empty slot is that file
-                    if (File.Exists (dest_file) && dest_file != source_file) File.Delete (dest_file);
-                    if (dest_file != source_file) File.Copy (source_file,dest_file);
+                    if (dest_file != source_file) {
+                        if (File.Exists (dest_file)) File.Delete (dest_file);
+                        File.Copy (source_file,dest_file);
+                    }
                     LoadModelNames (SelectionAction.DoNothing);
                 } else {
                     ModelFileManager.Common.MessageBoxError (this, "Unable to find an empty model slot.");

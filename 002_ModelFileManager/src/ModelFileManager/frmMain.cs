@@ -530,11 +530,13 @@ namespace ModelFileManager
                 if (toPath != "")
                 {
                     // A selected empty slot that is itself the first empty slot is left as it is.
-                    if (File.Exists(toPath) && toPath != path)
-                        File.Delete(toPath);
-
                     if (toPath != path)
+                    {
+                        if (File.Exists(toPath))
+                            File.Delete(toPath);
+
                         File.Copy(path, toPath);
+                    }
                 }
                 else
                     MessageBox.Show("Unable to find an empty model slot.", "Results", MessageBoxButtons.OK, MessageBoxIcon.Error);
