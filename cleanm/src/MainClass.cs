@@ -15,19 +15,19 @@ namespace cleanm
 				}
 				else
 				{
-					string sourcemyreal = args[0];
-					string outmyreal = args[1];
+					string sourceFile = args[0];
+					string outFile = args[1];
 
-					if(File.Exists(sourcemyreal))
+					if(File.Exists(sourceFile))
 					{
-						if(File.Exists(outmyreal))
+						if(File.Exists(outFile))
 						{
-							File.Delete(outmyreal);
+							File.Delete(outFile);
 						}
 
-						using(StreamReader read = new StreamReader(sourcemyreal))
+						using(StreamReader read = new StreamReader(sourceFile))
 						{
-							using(StreamWriter myout = new StreamWriter(outmyreal))
+							using(StreamWriter myout = new StreamWriter(outFile))
 							{
 								while(read.Peek()>-1)
 								{
@@ -41,7 +41,7 @@ namespace cleanm
 					}
 					else
 					{
-						Console.WriteLine("Source File: "+sourcemyreal+" not found.");
+						Console.WriteLine("Source File: "+sourceFile+" not found.");
 					}
 				}
 			}
