@@ -115,17 +115,17 @@ public class MainWindow: Gtk.Window
                 ViewWindow.Show ();
             } else {
                 //use the external editor
-                ProcessStartInfo convSI = new ProcessStartInfo();
-                convSI.FileName = ModelEditor;
+                ProcessStartInfo editorSI = new ProcessStartInfo();
+                editorSI.FileName = ModelEditor;
                 string ModelEditorArgs = ModelFileManager.Common.ConfigAppSetting (config, "ModelEditorArgs");
                 // The format gets a single placeholder, {0}, which is filled with the quoted model
                 // file path.
                 if (ModelEditorArgs == "") ModelEditorArgs = "{0}"; //just use the default format
                 string arguments = string.Format (ModelEditorArgs, QuoteArgument (FileName));
-                convSI.Arguments = arguments;
+                editorSI.Arguments = arguments;
                 // The editor is started without waiting, so the list is not reloaded after
                 // external edits; its process handle is released at once.
-                using (Process conv = Process.Start (convSI)) { }
+                using (Process editor = Process.Start (editorSI)) { }
             }
         } catch (Exception exc) {
 			ModelFileManager.Common.MessageBoxError (this, "Operation Was NOT Successful.");
@@ -205,7 +205,7 @@ public class MainWindow: Gtk.Window
                 string dest_file = "";
                 // Takes the first slot from 1 to 255 whose name is empty or "NONE"; lower slots
                 // are filled first.
-                for (int i=1;i<=255;i++) {
+                for (int i=1;i<=ModelFileManager.Common.MAX_MODELS;i++) {
                     //check to see if we have a blank
                     string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
                     string model_name = ModelFileManager.Common.GetModelName (target_file);
@@ -253,7 +253,7 @@ public class MainWindow: Gtk.Window
                 string source_file = fcd.Filename;
                 //see if there is an open slot
                 string dest_file = "";
-                for (int i=1;i<=255;i++) {
+                for (int i=1;i<=ModelFileManager.Common.MAX_MODELS;i++) {
                     //check to see if we have a blank
                     string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + i.ToString()+".ini");
                     string model_name = ModelFileManager.Common.GetModelName (target_file);
@@ -457,7 +457,7 @@ public class MainWindow: Gtk.Window
                 tempSelectedItem = _SelectedItem;
             }
             ListStore treestore = new ListStore (typeof (string));
-            for (int i=1;i<=255;i++) {
+            for (int i=1;i<=ModelFileManager.Common.MAX_MODELS;i++) {
                 string file = System.IO.Path.Combine(_DeviationDrive,"models","model" + i.ToString() + ".ini");
                 string model = ModelFileManager.Common.GetModelName (file);
                 if (!string.IsNullOrEmpty (model)) {
@@ -502,15 +502,15 @@ public class MainWindow: Gtk.Window
         try {
             if (_SelectedModel > 0) {
                 // Slot 1 cannot move up, and slot 255 cannot move down.
-                if ((GoingUp && _SelectedModel > 1) || (!GoingUp && _SelectedModel < 255)) {
+                if ((GoingUp && _SelectedModel > 1) || (!GoingUp && _SelectedModel < ModelFileManager.Common.MAX_MODELS)) {
                     //get the current model and save it in a temp file
                     string target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + _SelectedModel.ToString() + ".ini");
-                    string online_file = System.IO.Path.Combine (_DeviationDrive,"models","temp.ini");
+                    string dest_file = System.IO.Path.Combine (_DeviationDrive,"models","temp.ini");
                     // Performs a three-step swap through temp.ini. For moving slot 3 up: model3
                     // becomes temp, model2 becomes model3, and temp becomes model2. Throws if
                     // temp.ini already exists.
-                    File.Move (target_file,online_file);
-                    online_file = target_file;
+                    File.Move (target_file,dest_file);
+                    dest_file = target_file;
                     //work out the swap model number
                     if (GoingUp)
                         target_file = System.IO.Path.Combine (_DeviationDrive,"models","model" + (_SelectedModel - 1).ToString()+".ini");
@@ -522,10 +522,10 @@ public class MainWindow: Gtk.Window
                         File.Copy (default_model,target_file);
                     }
                     //rename them to move them
-                    File.Move (target_file,online_file);
-                    online_file = target_file;
+                    File.Move (target_file,dest_file);
+                    dest_file = target_file;
                     target_file = System.IO.Path.Combine (_DeviationDrive,"models","temp.ini");
-                    File.Move (target_file,online_file);
+                    File.Move (target_file,dest_file);
                     //refresh to see the changes, with cursor moved accordingly
                     if (GoingUp)
                         LoadModelNames (SelectionAction.GoUp);

@@ -27,13 +27,13 @@ namespace ModelFileManager
 		        if (File.Exists(ModelFile))
 		        {
 			        StringBuilder sb = new StringBuilder();
-			        using (StreamReader rea = new StreamReader(ModelFile))
+			        using (StreamReader reader = new StreamReader(ModelFile))
 			        {
 				        // Reads line by line until Peek reports no more characters. AppendLine
 				        // makes every line end with the environment newline.
-				        while (rea.Peek() > -1)
+				        while (reader.Peek() > -1)
 				        {
-					        string line = rea.ReadLine();
+					        string line = reader.ReadLine();
 					        sb.AppendLine(line);
 				        }
 			        }
@@ -279,7 +279,7 @@ namespace ModelFileManager
 		        this.cboDestinations.Model = destinationStore;
 			    // Slots are only looked for as model1.ini through model255.ini. Files outside that
 			    // range never show up as destinations.
-			    for (int i = 1; i <= 255; i++)
+			    for (int i = 1; i <= Common.MAX_MODELS; i++)
 			    {
 				    string fName = System.IO.Path.Combine(ModelDirectory, string.Format("model{0}.ini", i));
 				    if (File.Exists(fName))
@@ -429,7 +429,7 @@ namespace ModelFileManager
 			        string dirSelection = cboBackupSets.ActiveText;
 			        string dirName = dirSelection.Substring(0, 4) + dirSelection.Substring(5, 2) + dirSelection.Substring(8, 2) + "-" + dirSelection.Substring(11, 2) + dirSelection.Substring(14, 2) + dirSelection.Substring(17, 2);
 			        string dir = System.IO.Path.Combine(this._BackupDirectory, dirName);
-		            for (int i = 1; i <= 255; i++)
+		            for (int i = 1; i <= Common.MAX_MODELS; i++)
 		            {
 			            string fName = System.IO.Path.Combine(dir, string.Format("model{0}.ini", i));
 			            if (File.Exists(fName))

@@ -31,7 +31,7 @@ namespace ModelFileManager
         {
             foreach (string dir in Directory.GetDirectories(BackupDirectory))
                 cboBackupSets.Items.Add(Path.GetFileName(dir));
-            for (int i = 1; i < 256; i++)
+            for (int i = 1; i <= Common.MAX_MODELS; i++)
             {
                 string modelFile = Path.Combine(ModelDirectory, "model" + i.ToString() + ".ini");
                 if (File.Exists(modelFile))
@@ -43,7 +43,7 @@ namespace ModelFileManager
         {
             cboModels.Items.Clear();
             cboModels.Items.Add("ALL");
-            for (int i = 1; i < 256; i++)
+            for (int i = 1; i <= Common.MAX_MODELS; i++)
             {
                 string modelName = Common.GetModelName(Path.Combine(SelectedSet(), "model" + i.ToString() + ".ini"));
                 // Empty slots in the set are not offered as a source.

@@ -66,7 +66,7 @@ namespace ModelFileManager
                 string path = Path.Combine(_DeviationDrive,"models");
 
                 string backup = Path.Combine(_BackupPath, DateTime.Now.ToString("yyyyMMdd-HHmmss"));
-                DirectoryInfo dr = Directory.CreateDirectory(backup);
+                Directory.CreateDirectory(backup);
 
                 string[] files = System.IO.Directory.GetFiles(path);
                 foreach (string s in files)
@@ -229,7 +229,7 @@ namespace ModelFileManager
                     string modelFile = "";
                     // Slots 1 to 255 are scanned. A slot counts as empty when its file is missing
                     // or has no name line.
-                    for (int i = 1; i < 256; i++)
+                    for (int i = 1; i <= Common.MAX_MODELS; i++)
                     {
                         string toPath = Path.Combine(_DeviationDrive, "models", "model" + i.ToString() + ".ini");
                         string modelName = Common.GetModelName(toPath);
@@ -263,8 +263,8 @@ namespace ModelFileManager
                             if (File.Exists(modelFile))
                                 File.Delete(modelFile);
 
-                            string editor = ConfigurationManager.AppSettings["ModelConverter"];
-                            if (string.IsNullOrEmpty(editor))
+                            string converter = ConfigurationManager.AppSettings["ModelConverter"];
+                            if (string.IsNullOrEmpty(converter))
                             {
                                 File.Copy(fromPath, modelFile);
                                 LoadModelNames();
@@ -275,10 +275,10 @@ namespace ModelFileManager
                                 // Path.PathSeparator is ';', the list separator, not '\'. This
                                 // test therefore treats almost every value as relative to the exe
                                 // folder, and Path.Combine keeps an absolute value unchanged.
-                                if (editor.IndexOf(Path.PathSeparator) == -1)
-                                    editor = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), editor);
+                                if (converter.IndexOf(Path.PathSeparator) == -1)
+                                    converter = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), converter);
 
-                                if (!File.Exists(editor))
+                                if (!File.Exists(converter))
                                     throw new Exception("Model Converter Utility Not Found.");
 
 
@@ -288,7 +288,7 @@ namespace ModelFileManager
                                 if (res1 == DialogResult.Yes)
                                 {
                                     ProcessStartInfo startInfo = new ProcessStartInfo();
-                                    startInfo.FileName = editor;
+                                    startInfo.FileName = converter;
 
                                     string arguments = ConfigurationManager.AppSettings["ModelConverterArgs"];
                                     // {0} is the quoted source file and {1} the quoted target slot
@@ -449,7 +449,7 @@ namespace ModelFileManager
                 lstModels.Items.Clear();
 
                 // Slots 1 to 255, as Import and Copy search.
-                for (int i = 1; i < 256; i++)
+                for (int i = 1; i <= Common.MAX_MODELS; i++)
                 {
                     string modelFile = Path.Combine(_DeviationDrive, "models", "model" + i.ToString() + ".ini");
                     string modelName = Common.GetModelName(modelFile);
@@ -516,7 +516,7 @@ namespace ModelFileManager
                 string path = Path.Combine(_DeviationDrive, "models", "model" + ModelNo.ToString() + ".ini");
                 
                 string toPath = "";
-                for (int i = 1; i < 256; i++)
+                for (int i = 1; i <= Common.MAX_MODELS; i++)
                 {
                     string modelFile = Path.Combine(_DeviationDrive, "models", "model" + i.ToString() + ".ini");
                     string modelName = Common.GetModelName(modelFile);
@@ -557,7 +557,7 @@ namespace ModelFileManager
         {
             try
             {
-                if ((GoingUp && ModelNo > 1) || (!GoingUp && ModelNo < 255))
+                if ((GoingUp && ModelNo > 1) || (!GoingUp && ModelNo < Common.MAX_MODELS))
                 {
                     string fromFile = Path.Combine(_DeviationDrive, "models", "model" + ModelNo.ToString() + ".ini");
                     string toFile = Path.Combine(_DeviationDrive, "models", "temp.ini");
