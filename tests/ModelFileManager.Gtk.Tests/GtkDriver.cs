@@ -59,25 +59,25 @@ public abstract class GtkDriver : IDisposable
         return Win;
     }
 
-    protected static T F<T>(object o, string name)
+    protected static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
     }
 
-    protected static void Click(object o, string button) { F<Button>(o, button).Click(); }
+    protected static void Click(object o, string button) { Field<Button>(o, button).Click(); }
 
-    protected static void Pick(object dialog, string combo, int index) { F<ComboBox>(dialog, combo).Active = index; }
+    protected static void Pick(object dialog, string combo, int index) { Field<ComboBox>(dialog, combo).Active = index; }
 
     protected string[] Rows()
     {
         List<string> rows = new List<string>();
-        F<TreeView>(Win, "treeModels").Model.Foreach((m, p, i) => { rows.Add((string)m.GetValue(i, 0)); return false; });
+        Field<TreeView>(Win, "treeModels").Model.Foreach((m, p, i) => { rows.Add((string)m.GetValue(i, 0)); return false; });
         return rows.ToArray();
     }
 
     protected void Select(string row)
     {
-        F<TreeView>(Win, "treeModels").SetCursor(new TreePath(Array.IndexOf(Rows(), row).ToString()), null, false);
+        Field<TreeView>(Win, "treeModels").SetCursor(new TreePath(Array.IndexOf(Rows(), row).ToString()), null, false);
     }
 
     protected static string Model(int slot) { return File.ReadAllText(System.IO.Path.Combine(Models, "model" + slot + ".ini")); }

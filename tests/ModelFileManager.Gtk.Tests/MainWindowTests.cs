@@ -11,7 +11,7 @@ public class MainWindowTests : GtkDriver
     static readonly string[] Sample = { "1 - Glider", "2 - Heli", "5 - Quad" };
 
     [Fact]
-    public void G1_StartFindsDriveAndFollowsIt()
+    public void StartFindsDriveAndFollowsIt()
     {
         string tx = System.IO.Path.Combine(Drive, "tx.ini");
         int gtkThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
@@ -20,12 +20,12 @@ public class MainWindowTests : GtkDriver
         {
             Win = w;
             Assert.Equal(Sample, Rows());
-            F<TreeView>(w, "treeModels").AddNotification("model", (o, a) => listThreads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId));
+            Field<TreeView>(w, "treeModels").AddNotification("model", (o, a) => listThreads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId));
             File.Move(tx, tx + ".out");
-            WaitFor(() => !F<Button>(w, "btnCopy").Sensitive && Rows().Length == 0, 10);
-            Assert.True(F<Button>(w, "btnExit").Sensitive);
+            WaitFor(() => !Field<Button>(w, "btnCopy").Sensitive && Rows().Length == 0, 10);
+            Assert.True(Field<Button>(w, "btnExit").Sensitive);
             File.Move(tx + ".out", tx);
-            WaitFor(() => F<Button>(w, "btnRename").Sensitive, 10);
+            WaitFor(() => Field<Button>(w, "btnRename").Sensitive, 10);
             Assert.Equal(Sample, Rows());
             Click(w, "btnExit");
         });
@@ -36,15 +36,15 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G2_ShowEmptyListsEmptySlots()
+    public void ShowEmptyListsEmptySlots()
     {
         Open();
-        F<CheckButton>(Win, "chkShowEmpty").Active = true;
+        Field<CheckButton>(Win, "chkShowEmpty").Active = true;
         Assert.Equal(new[] { "1 - Glider", "2 - Heli", "3 -", "5 - Quad" }, Rows());
     }
 
     [Fact]
-    public void G3_BackupAllCopiesModels()
+    public void BackupAllCopiesModels()
     {
         Open();
         Reply(ResponseType.Ok);
@@ -70,7 +70,7 @@ public class MainWindowTests : GtkDriver
         On<RestoreDialog>(d =>
         {
             Pick(d, "cboBackupSets", 0);
-            Assert.Equal("2026-01-02 13:04:05", F<ComboBox>(d, "cboBackupSets").ActiveText);
+            Assert.Equal("2026-01-02 13:04:05", Field<ComboBox>(d, "cboBackupSets").ActiveText);
             Pick(d, "cboModels", model);
             Pick(d, "cboDestinations", destination);
             Click(d, "buttonRestore");
@@ -82,7 +82,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G4_RestoreOneModelThenAll()
+    public void RestoreOneModelThenAll()
     {
         BackupSet();
         Open();
@@ -97,7 +97,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G5_RestoreViewAndDiff()
+    public void RestoreViewAndDiff()
     {
         string set = BackupSet();
         Open();
@@ -108,7 +108,7 @@ public class MainWindowTests : GtkDriver
             Click(d, "btnView");
             ModelFileManager.ViewWindow view = Window.ListToplevels().OfType<ModelFileManager.ViewWindow>().Single(v => v.Visible);
             Assert.Equal(set + "/model1.ini", view.Title);
-            Assert.Equal("name=Old\n", F<TextView>(view, "ModelTextView").Buffer.Text);
+            Assert.Equal("name=Old\n", Field<TextView>(view, "ModelTextView").Buffer.Text);
             view.Destroy();
             Pick(d, "cboDestinations", 1);
             Click(d, "btnDiff");
@@ -150,7 +150,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G6_ImportIntoFirstEmptySlot()
+    public void ImportIntoFirstEmptySlot()
     {
         string file = Dir + "/new.ini";
         File.WriteAllText(file, "name=Imported\n");
@@ -171,7 +171,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G7_MoveUpAndDownSwapsNeighbours()
+    public void MoveUpAndDownSwapsNeighbours()
     {
         string glider = Model(1), heli = Model(2), quad = Model(5);
         Open();
@@ -191,7 +191,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G8_CopyIntoFirstEmptySlot()
+    public void CopyIntoFirstEmptySlot()
     {
         Open();
         Reply(ResponseType.Ok);
@@ -205,7 +205,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G9_ClearReplacesSlotWithDefault()
+    public void ClearReplacesSlotWithDefault()
     {
         Open();
         Select("2 - Heli");
@@ -218,14 +218,14 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G10_RenameRewritesNameLine()
+    public void RenameRewritesNameLine()
     {
         Open();
         Select("2 - Heli");
         On<NameDialog>(d =>
         {
-            Assert.Equal("Heli", F<Entry>(d, "entryModelName").Text);
-            F<Entry>(d, "entryModelName").Text = "Chopper";
+            Assert.Equal("Heli", Field<Entry>(d, "entryModelName").Text);
+            Field<Entry>(d, "entryModelName").Text = "Chopper";
             d.Respond(ResponseType.Ok);
         });
         Click(Win, "btnRename");
@@ -237,19 +237,19 @@ public class MainWindowTests : GtkDriver
     void DoubleClick(string row)
     {
         Select(row);
-        TreeView tree = F<TreeView>(Win, "treeModels");
+        TreeView tree = Field<TreeView>(Win, "treeModels");
         tree.ActivateRow(new TreePath(Array.IndexOf(Rows(), row).ToString()), tree.Columns[0]);
         Pump();
     }
 
     [Fact]
-    public void G11_DoubleClickShowsOrEditsModel()
+    public void DoubleClickShowsOrEditsModel()
     {
         Open();
         DoubleClick("5 - Quad");
         ModelFileManager.ViewWindow view = Window.ListToplevels().OfType<ModelFileManager.ViewWindow>().Single(v => v.Visible);
         Assert.Equal(Models + "/model5.ini", view.Title);
-        Assert.Equal(Model(5), F<TextView>(view, "ModelTextView").Buffer.Text);
+        Assert.Equal(Model(5), Field<TextView>(view, "ModelTextView").Buffer.Text);
         view.Destroy();
         Win.Destroy();
         Open("ModelEditor", "cp", "ModelEditorArgs", "{0} " + Dir + "/edited.ini");
@@ -259,7 +259,7 @@ public class MainWindowTests : GtkDriver
     }
 
     [Fact]
-    public void G12_FailureIsLoggedAndExitEndsProgram()
+    public void FailureIsLoggedAndExitEndsProgram()
     {
         string errors = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "errors.txt");
         File.Delete(errors);

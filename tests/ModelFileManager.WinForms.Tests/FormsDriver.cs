@@ -75,16 +75,16 @@ public abstract class FormsDriver : IDisposable
         return Main;
     }
 
-    protected static T F<T>(object o, string name)
+    protected static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
     }
 
-    protected static void Click(object o, string button) { F<Button>(o, button).PerformClick(); }
+    protected static void Click(object o, string button) { Field<Button>(o, button).PerformClick(); }
 
-    protected string[] Rows() { return F<ListBox>(Main, "lstModels").Items.Cast<string>().ToArray(); }
+    protected string[] Rows() { return Field<ListBox>(Main, "lstModels").Items.Cast<string>().ToArray(); }
 
-    protected void Select(string row) { F<ListBox>(Main, "lstModels").SelectedItem = row; }
+    protected void Select(string row) { Field<ListBox>(Main, "lstModels").SelectedItem = row; }
 
     protected static string Model(int slot) { return File.ReadAllText(Path.Combine(Models, "model" + slot + ".ini")); }
 
@@ -99,7 +99,7 @@ public abstract class FormsDriver : IDisposable
     {
         Queue(f => f.GetType().Name == "MessageBoxForm", f =>
         {
-            Messages.Add(F<string>(f, "msgbox_text"));
+            Messages.Add(Field<string>(f, "msgbox_text"));
             f.DialogResult = result;
         });
     }

@@ -11,7 +11,7 @@ public class FrmMainTests : FormsDriver
     static readonly string[] Sample = { "1 - Glider", "2 - Heli", "5 - Quad" };
 
     [Fact]
-    public void W1_StartFindsDriveAndFollowsIt()
+    public void StartFindsDriveAndFollowsIt()
     {
         Set("CheckDriveIntervalSeconds", "1");
         string tx = Path.Combine(Drive, "tx.ini");
@@ -20,10 +20,10 @@ public class FrmMainTests : FormsDriver
             Main = f;
             Assert.Equal(Sample, Rows());
             File.Move(tx, tx + ".out");
-            WaitFor(() => !F<Button>(f, "btnCopy").Enabled && Rows().Length == 0, 5);
-            Assert.True(F<Button>(f, "btnExit").Enabled);
+            WaitFor(() => !Field<Button>(f, "btnCopy").Enabled && Rows().Length == 0, 5);
+            Assert.True(Field<Button>(f, "btnExit").Enabled);
             File.Move(tx + ".out", tx);
-            WaitFor(() => F<Button>(f, "btnRename").Enabled, 5);
+            WaitFor(() => Field<Button>(f, "btnRename").Enabled, 5);
             Assert.Equal(Sample, Rows());
             f.Close();
         });
@@ -32,15 +32,15 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W2_ShowEmptyListsEmptySlots()
+    public void ShowEmptyListsEmptySlots()
     {
         Open();
-        F<CheckBox>(Main, "chkShowEmpty").Checked = true;
+        Field<CheckBox>(Main, "chkShowEmpty").Checked = true;
         Assert.Equal(new[] { "1 - Glider", "2 - Heli", "3 -", "5 - Quad" }, Rows());
     }
 
     [Fact]
-    public void W3_BackupAllCopiesModels()
+    public void BackupAllCopiesModels()
     {
         Open();
         Reply(DialogResult.OK);
@@ -65,9 +65,9 @@ public class FrmMainTests : FormsDriver
     {
         On<ModelFileManager.Restore>(d =>
         {
-            F<ComboBox>(d, "cboBackupSets").SelectedItem = "20260102-130405";
-            F<ComboBox>(d, "cboModels").SelectedItem = model;
-            F<ComboBox>(d, "cboDestinations").SelectedItem = destination;
+            Field<ComboBox>(d, "cboBackupSets").SelectedItem = "20260102-130405";
+            Field<ComboBox>(d, "cboModels").SelectedItem = model;
+            Field<ComboBox>(d, "cboDestinations").SelectedItem = destination;
             Click(d, "btnRestore");
         });
         Reply(DialogResult.Yes);
@@ -76,7 +76,7 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W4_RestoreOneModelThenAll()
+    public void RestoreOneModelThenAll()
     {
         Open();
         BackupSet();
@@ -103,7 +103,7 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W5_ImportAsksThenCopiesIntoFirstEmptySlot()
+    public void ImportAsksThenCopiesIntoFirstEmptySlot()
     {
         string file = Dir + "/new.ini";
         File.WriteAllText(file, "name=Imported\n");
@@ -136,7 +136,7 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W6_MoveUpAndDownSwapsNeighbours()
+    public void MoveUpAndDownSwapsNeighbours()
     {
         string glider = Model(1), heli = Model(2), quad = Model(5);
         Open();
@@ -155,7 +155,7 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W7_CopyAsksThenFillsFirstEmptySlot()
+    public void CopyAsksThenFillsFirstEmptySlot()
     {
         Open();
         Select("5 - Quad");
@@ -168,7 +168,7 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W8_ClearAsksThenReplacesSlotWithDefault()
+    public void ClearAsksThenReplacesSlotWithDefault()
     {
         string heli = Model(2);
         Open();
@@ -186,14 +186,14 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W9_RenameRewritesNameLine()
+    public void RenameRewritesNameLine()
     {
         Open();
         Select("2 - Heli");
         On<ModelFileManager.Rename>(d =>
         {
-            Assert.Equal("Heli", F<TextBox>(d, "txtModelName").Text);
-            F<TextBox>(d, "txtModelName").Text = "Chopper";
+            Assert.Equal("Heli", Field<TextBox>(d, "txtModelName").Text);
+            Field<TextBox>(d, "txtModelName").Text = "Chopper";
             Click(d, "btnOK");
         });
         Click(Main, "btnRename");
@@ -205,17 +205,17 @@ public class FrmMainTests : FormsDriver
     void DoubleClick(string row)
     {
         Select(row);
-        typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(F<ListBox>(Main, "lstModels"), new object[] { EventArgs.Empty });
+        typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<ListBox>(Main, "lstModels"), new object[] { EventArgs.Empty });
     }
 
     [Fact]
-    public void W10_DoubleClickShowsOrEditsModel()
+    public void DoubleClickShowsOrEditsModel()
     {
         Open();
         DoubleClick("5 - Quad");
         Viewer view = Application.OpenForms.OfType<Viewer>().Single();
         Assert.Equal(Models + "/model5.ini", view.Text);
-        Assert.Equal(Model(5).Replace("\n", Environment.NewLine), F<TextBox>(view, "txtModel").Text);
+        Assert.Equal(Model(5).Replace("\n", Environment.NewLine), Field<TextBox>(view, "txtModel").Text);
         Click(view, "btnClose");
         Set("ModelEditor", "/bin/cp");
         Set("ModelEditorArgs", "{0} " + Dir + "/edited.ini");
@@ -226,7 +226,7 @@ public class FrmMainTests : FormsDriver
     }
 
     [Fact]
-    public void W11_ExitClosesTheForm()
+    public void ExitClosesTheForm()
     {
         Open();
         Click(Main, "btnExit");
@@ -241,9 +241,9 @@ public class FrmMainTests : FormsDriver
         On<ModelFileManager.Restore>(d =>
         {
             Click(d, "btnRestore");
-            F<ComboBox>(d, "cboBackupSets").SelectedItem = "20260102-130405";
+            Field<ComboBox>(d, "cboBackupSets").SelectedItem = "20260102-130405";
             Click(d, "btnRestore");
-            F<ComboBox>(d, "cboModels").SelectedItem = "1 - Old";
+            Field<ComboBox>(d, "cboModels").SelectedItem = "1 - Old";
             Click(d, "btnRestore");
             File.WriteAllText(Models + "/model1.ini", "name=Changed\n");
             Click(d, "btnCancel");

@@ -15,7 +15,7 @@ public class CleanmTests
     }
 
     [Fact]
-    public void C1_EveryLineEndsInOneLineFeed()
+    public void EveryLineEndsInOneLineFeed()
     {
         string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
         string src = Path.Combine(dir, "in.txt"), dest = Path.Combine(dir, "out.txt");
@@ -26,7 +26,7 @@ public class CleanmTests
     }
 
     [Fact]
-    public void C2_WrongArgumentsAndMissingSource()
+    public void WrongArgumentsAndMissingSource()
     {
         Assert.Equal("Usage: cleanm.exe <srcfile> <outfile>", Run("one").Trim());
         string dest = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
